@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Only holds a reference to an object assigned in the Inspector.
+/// </summary>
+public class SkillObjectCol : MonoBehaviour {
+
+public GameObject ObjectCol;
+
+}
