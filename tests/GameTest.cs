@@ -1,0 +1,28 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts the host afresh, with empty prefs and normal time, in the given scene.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly Host host = new Host();
+
+    protected GameTest()
+    {
+        PlayerPrefs.DeleteAll();
+        Time.timeScale = 1;
+        Engine.Errors.Clear();
+        Engine.Log = _ => { };
+    }
+
+    protected void Load(string scene) => host.Load(scene);
+
+    protected GameObject Find(string name) => host.Find(name);
+    protected T Find<T>(string name) => host.Find<T>(name);
+    protected string Text(string name) => Find<UnityEngine.UI.Text>(name).text;
+
+    public void Dispose() => Assert.Empty(Engine.Errors.Select(e => e.ToString()));
+}
