@@ -12,7 +12,7 @@ public static partial class Scenes
     /// <summary>One mob prefab for each MobsAI.MobType.</summary>
     public static Dictionary<MobsAI.MobType, GameObject> Mobs = new Dictionary<MobsAI.MobType, GameObject>();
 
-    static readonly MobsAI.MobType[] Ranged = { MobsAI.MobType.SkeletonRange, MobsAI.MobType.SkeletonMage, MobsAI.MobType.TrollEarthMage, MobsAI.MobType.TrollFireMage, MobsAI.MobType.TrollIceMage, MobsAI.MobType.TrollOtravlMage };
+    static readonly MobsAI.MobType[] Ranged = { MobsAI.MobType.SkeletonRange, MobsAI.MobType.TrollEarthMage, MobsAI.MobType.TrollFireMage, MobsAI.MobType.TrollIceMage, MobsAI.MobType.TrollOtravlMage };
 
     static void BuildPrefabs()
     {
@@ -124,7 +124,7 @@ public static partial class Scenes
         if (boss)
         {
             Add<BoxCollider>(g, b => { b.enabled = false; b.size = new Vector3(1, 0.5f, 1); });
-            Add<SphereCollider>(g, s => { s.isTrigger = true; s.radius = 1.5f; s.center = new Vector3(0, 1, 0); });
+            Add<SphereCollider>(g, s => { s.isTrigger = true; s.radius = 3f; s.center = new Vector3(0, 1, 0); });
         }
         return g;
     }

@@ -38,17 +38,16 @@ public class GlobalHP : MonoBehaviour
 
     public void TakeDamage(int amount)
     {
-        // Loss only fires on a hit after life has reached zero, so the hit that brings it to zero
-        // does not end the game.
+        // The hit that brings life to zero or below loses the game; later hits only repeat it.
+        if (currentHP > 0)
+        {
+            currentHP -= amount;
+            textcurrent.text = "Life : " + currentHP;
+        }
         if (currentHP <= 0)
         {
             Reklamaaa();
             Game.Instance.LOseGame();
-        }
-        else
-        {
-            currentHP -= amount;
-            textcurrent.text = "Life : " + currentHP;
         }
     }
 

@@ -122,12 +122,12 @@ public class MobsAI : MonoBehaviour
             randomInt = UnityEngine.Random.Range(0, 100);
         }
 
-        if (mobtype == MobType.MobLifestealerHP || mobtype == MobType.MobLifestealerMP || mobtype == MobType.SkeletonMelle || mobtype == MobType.TrollSmall || mobtype == MobType.TrollEarthWithSmall || mobtype == MobType.TrollEarth || mobtype == MobType.MobInviz)
+        if (mobtype == MobType.MobLifestealerHP || mobtype == MobType.MobLifestealerMP || mobtype == MobType.SkeletonMelle || mobtype == MobType.TrollSmall || mobtype == MobType.TrollEarthWithSmall || mobtype == MobType.TrollEarth || mobtype == MobType.MobInviz || mobtype == MobType.SkeletonMage)
         {
             i_mobtype = 1;
         }
             
-        if (mobtype == MobType.SkeletonRange || mobtype == MobType.TrollEarthMage || mobtype == MobType.SkeletonMage || mobtype == MobType.TrollIceMage || mobtype == MobType.TrollFireMage)
+        if (mobtype == MobType.SkeletonRange || mobtype == MobType.TrollEarthMage || mobtype == MobType.TrollOtravlMage || mobtype == MobType.TrollIceMage || mobtype == MobType.TrollFireMage)
         {
             i_mobtype = 2;
         }

@@ -152,7 +152,7 @@ public class PlayerEXP : MonoBehaviour
 
     void Update()
     {
-        // This level comes from skill 0 and is used to look up the cooldown of both skills below.
+        // Skill 1's level; skill 2 reads its own below.
         int level = levelSkill[0];
         //таймер до использования скила адсаурона
         _skillobject[0].TimerSkill += Time.deltaTime;
@@ -176,12 +176,12 @@ public class PlayerEXP : MonoBehaviour
             {
                 //control time to Adsaude skill
                 _skillTimerToUse[0] = 0;
-                // The shown seconds restart from the level-0 cooldown minus one when they reach
-                // zero. The fill is cut by one step per second of the current level's cooldown, so
-                // 1/8 per tick for an 8 s cooldown.
+                // The shown seconds restart from the current level's cooldown minus one when they
+                // reach zero. The fill is cut by one step per second of that cooldown, so 1/8 per
+                // tick for an 8 s cooldown.
                 if (skillTextTime1 == 0)
                 {
-                    skillTextTime1 = (int)(_skillfunction[0].Cdskill[0] - 1);
+                    skillTextTime1 = (int)(_skillfunction[0].Cdskill[level] - 1);
                 }
                 else
                 {
@@ -194,7 +194,7 @@ public class PlayerEXP : MonoBehaviour
         //2
         if (!_skillBoolToReady1[1] && _skillTimerToUse[1] >= 1)
         {
-            if (_skillobject[1].TimerSkill >= _skillfunction[1].Cdskill[level])
+            if (_skillobject[1].TimerSkill >= _skillfunction[1].Cdskill[levelSkill[1]])
             {
                 _skillBoolToReady1[1] = true;
                 _skillToReady[1].SetActive(false);
@@ -206,14 +206,14 @@ public class PlayerEXP : MonoBehaviour
                 _skillTimerToUse[1] = 0;
                 if (skillTextTime2 == 0)
                 {
-                    skillTextTime2 = (int)(_skillfunction[1].Cdskill[0] - 1);
+                    skillTextTime2 = (int)(_skillfunction[1].Cdskill[levelSkill[1]] - 1);
                 }
                 else
                 {
                     skillTextTime2--;
                 }
                 _skillTextToReady[1].text = "" + skillTextTime2;
-                _skillToReady[1].GetComponent<Image>().fillAmount -= 1f / _skillfunction[1].Cdskill[level];
+                _skillToReady[1].GetComponent<Image>().fillAmount -= 1f / _skillfunction[1].Cdskill[levelSkill[1]];
             }
         }
     }
@@ -353,12 +353,12 @@ public class PlayerEXP : MonoBehaviour
                 PlayerSkillsPanel[0].SetActive(true);
                 PlayerSkillsPanel[1].SetActive(true);
                 PlayerSkillsPanel[2].SetActive(true);
+                // A charge is taken only when a ward is placed; after a miss the placement panel
+                // stays open.
+                PlayerPrefs.SetInt("Ward", PlayerPrefs.GetInt("Ward") - 1);
+                Debug.Log("" + PlayerPrefs.GetInt("Ward"));
             }
         }
-        // One ward charge is taken on every call, even when the tap misses the ground and no ward
-        // is placed. The placement panel also stays open in that case.
-        PlayerPrefs.SetInt("Ward", PlayerPrefs.GetInt("Ward") - 1);
-        Debug.Log("" + PlayerPrefs.GetInt("Ward"));
 
     }
 
@@ -382,6 +382,7 @@ public class PlayerEXP : MonoBehaviour
                     // spawns the shot and hands control back.
                     playerAttack.skillToUse = true;
                     playerControl.enabled = false;
+                    _skillobject[1].TimerSkill = 0;
                     playerMP.TakeMP(_skillfunction[1].ManaOnSkill[level]);
 
                     switch (herotype)
@@ -409,8 +410,6 @@ public class PlayerEXP : MonoBehaviour
         PlayerSkillsPanel[0].SetActive(true);
         PlayerSkillsPanel[1].SetActive(true);
         PlayerSkillsPanel[2].SetActive(true);
-        // The cooldown resets even when no shot fired because of stun, death or a miss.
-        _skillobject[1].TimerSkill = 0;
     }
 
     /// <summary>
@@ -811,10 +810,9 @@ public class PlayerEXP : MonoBehaviour
             playerMP.regenMP = 10;
             yield return new WaitForSeconds(15);
             // Regen values are put back from the copies saved at start, plus one level-up's gain
-            // if the level changed. Level-up adds 0.3 to mana regen, but this line adds 0.35 for
-            // mana.
+            // if the level changed.
             playerMP.regenHP = herolevell == herolevel ? regenHP : regenHP + 0.45f;
-            playerMP.regenMP = herolevell == herolevel ? regenMP : regenMP + 0.35f;
+            playerMP.regenMP = herolevell == herolevel ? regenMP : regenMP + 0.3f;
             yield return new WaitForSeconds(10);
             aura[3] = false;
         }

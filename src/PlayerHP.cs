@@ -214,7 +214,7 @@ void UpdateSliderMP(){
 
 
 	/// <summary>
-	/// Takes 10 MP. If that leaves MP at zero or below, HP is set to 0.
+	/// Takes 10 MP. If that leaves MP at zero or below, HP is set to 0 and the player dies.
 	/// </summary>
 	public void MPSteal(){
 
@@ -227,6 +227,7 @@ void UpdateSliderMP(){
 
 				if(currentMP<=0){
 				currentHP=0;
+				Death();
 				}
  
 				UpdateSliderHP();

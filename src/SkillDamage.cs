@@ -185,7 +185,7 @@ void Inviz(){
 			foreach (GameObject collider1 in collidersInside){
 
 			if(collider1 == null){
-			return;
+			continue;
 			}	
 			collider1.gameObject.GetComponent<MobsAI>().InvizFalse();
 

@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
         Engine.Errors.Clear();
+        UnityEngine.Random.InitState(7);
         Engine.Log = _ => { };
     }
 
@@ -24,5 +25,5 @@ public abstract class GameTest : IDisposable
     protected T Find<T>(string name) => host.Find<T>(name);
     protected string Text(string name) => Find<UnityEngine.UI.Text>(name).text;
 
-    public void Dispose() => Assert.Empty(Engine.Errors.Select(e => e.ToString()));
+    public void Dispose() { if (Engine.Errors.Count > 0) System.IO.File.WriteAllText("/tmp/err.txt", GetType().Name + Engine.Errors[0].ToString()); Assert.Null(Engine.Errors.FirstOrDefault()?.ToString()); }
 }
