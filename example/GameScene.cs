@@ -28,7 +28,7 @@ public static partial class Scenes
 
         skills = new[]
         {
-            Skill("ArrowRain", SkillDamage.SkillType.area, 3f, new Vector3(6, 4, 6), new Vector3(0, -6, 0)),
+            Skill("ArrowRain", SkillDamage.SkillType.area, 3.5f, new Vector3(6, 4, 6), new Vector3(0, -6, 0)),
             Skill("PowerShot", SkillDamage.SkillType.PowerShot, 2f, new Vector3(1, 2, 1), Vector3.zero),
             Skill("Ult", SkillDamage.SkillType.ult, 2f, Vector3.zero, Vector3.zero),
         };

@@ -25,5 +25,6 @@ public abstract class GameTest : IDisposable
     protected T Find<T>(string name) => host.Find<T>(name);
     protected string Text(string name) => Find<UnityEngine.UI.Text>(name).text;
 
-    public void Dispose() { if (Engine.Errors.Count > 0) System.IO.File.WriteAllText("/tmp/err.txt", GetType().Name + Engine.Errors[0].ToString()); Assert.Null(Engine.Errors.FirstOrDefault()?.ToString()); }
+    /// <summary>A test fails when a script threw, though the frames went on as in Unity.</summary>
+    public void Dispose() => Assert.Null(Engine.Errors.FirstOrDefault()?.ToString());
 }

@@ -33,5 +33,12 @@ public abstract class SceneTest : GameTest
         return ai;
     }
 
-    protected GameObject[] Mobs(string name) => Engine.Objects.Where(g => g.tag == "Mob" && g.name.StartsWith(name)).ToArray();
+    protected GameObject[] Mobs(string name) => Engine.Objects.Where(g => g.tag == "Mob" && g.activeInHierarchy && g.name.StartsWith(name)).ToArray();
+
+    /// <summary>Taps the panel at the screen point above a point of the ground.</summary>
+    protected void TapGround(string panel, Vector3 at)
+    {
+        var camera = Camera.main.transform.position;
+        host.Tap(panel, 960 + (at.x - camera.x) * 100, 540 + (at.z - camera.z) * 100);
+    }
 }

@@ -175,7 +175,7 @@ namespace UnityEngine
             {
                 if (e is TargetInvocationException t) e = t.InnerException;
                 Errors.Add(e);
-                Log(e.GetType().Name + ": " + e.Message + (Environment.GetEnvironmentVariable("STACK") != null ? e.StackTrace : ""));
+                Log(e.GetType().Name + ": " + e.Message);
                 return false;
             }
         }
