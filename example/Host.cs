@@ -78,7 +78,10 @@ public class Host
 
     public void Key(string key) => Input.Press(Enum.Parse<KeyCode>(key, true));
 
-    /// <summary>What the screen shows: the scene, active texts and sliders, the player and the mobs.</summary>
+    /// <summary>
+    /// What the screen shows: the scene, active texts, sliders and buttons, the player, the mobs,
+    /// skill objects, and the door's and target's animation states.
+    /// </summary>
     public string Show()
     {
         var s = new StringBuilder("scene " + Engine.SceneName + "\n");
@@ -88,7 +91,14 @@ public class Host
             if (text != null && text.enabled) s.Append("text " + g.name + ": " + text.text + "\n");
             var slider = g.GetComponent<Slider>();
             if (slider != null) s.Append("slider " + g.name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "\n");
+            var button = g.GetComponent<Button>();
+            if (button != null && button.enabled) s.Append("button " + g.name + "\n");
             if (g.tag == "Player" || g.tag == "Mob") s.Append(g.tag.ToLower() + " " + g.name + " " + g.transform.position + "\n");
+            if (g.GetComponent<SkillDamage>() != null) s.Append("skill " + g.name + " " + g.transform.position + "\n");
+            var anim = g.GetComponent<Animator>();
+            if (anim != null && g.transform.parent == null && g.tag == "Untagged")
+                foreach (var state in new[] { "Close", "Open" }.Where(anim.GetTrigger).Concat(new[] { "dead" }.Where(anim.GetBool)))
+                    s.Append("animation " + g.name + ": " + state + "\n");
         }
         return s.ToString();
     }

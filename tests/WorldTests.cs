@@ -36,14 +36,13 @@ public class WorldTests : SceneTest
         hero.transform.position = new Vector3(0, 0, 10);
         host.Frames(1);
         Assert.True(door.GetTrigger("Close"));
-        door.ResetTrigger("Close");
         hero.transform.position = Vector3.zero;
         Seconds(5);
         hero.transform.position = new Vector3(0, 0, 10);
         Seconds(4.9f);
-        Assert.False(door.GetTrigger("Open") || door.GetTrigger("Close"));
+        Assert.True(door.GetTrigger("Close"));
         Seconds(0.2f);
-        Assert.True(door.GetTrigger("Open"));
+        Assert.True(door.GetTrigger("Open") && !door.GetTrigger("Close"));
     }
 
     [Fact]

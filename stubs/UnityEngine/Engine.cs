@@ -167,6 +167,7 @@ namespace UnityEngine
 
         /// <summary>What scripts threw; as in Unity, it is logged and the frame goes on.</summary>
         public static List<Exception> Errors = new List<Exception>();
+        static HashSet<string> logged = new HashSet<string>();
 
         internal static bool Run(Func<bool> action)
         {
@@ -175,7 +176,9 @@ namespace UnityEngine
             {
                 if (e is TargetInvocationException t) e = t.InnerException;
                 Errors.Add(e);
-                Log(e.GetType().Name + ": " + e.Message);
+                // As the console's collapse: each error is printed once, with where it arose.
+                string line = e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim();
+                if (logged.Add(line)) Log(line);
                 return false;
             }
         }

@@ -108,8 +108,12 @@ namespace UnityEngine
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
-        public void SetTrigger(string name) => triggers[name] = true;
-        public void ResetTrigger(string name) => triggers.Remove(name);
+        // The clip a trigger starts takes the place of the one a trigger before it started.
+        public void SetTrigger(string name)
+        {
+            triggers.Clear();
+            triggers[name] = true;
+        }
         /// <summary>Stand-in only: whether a trigger has been set and not reset.</summary>
         public bool GetTrigger(string name) => triggers.ContainsKey(name);
 
