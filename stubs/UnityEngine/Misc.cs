@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public static float deltaTime;
         public static float timeScale = 1f;
-        public static float time => (float)Engine.now;
     }
 
     public enum KeyCode { V = 118 }
@@ -138,7 +137,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
     }

@@ -97,7 +97,7 @@ namespace UnityEngine
         internal Transform parentField;
         internal List<Transform> children = new List<Transform>();
 
-        public Transform parent { get => parentField; set => SetParent(value); }
+        public Transform parent => parentField;
 
         bool Own => parentField is null || this is RectTransform;
 
@@ -116,9 +116,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {

@@ -117,10 +117,7 @@ namespace UnityEngine
             touching.Clear();
         }
 
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
-        {
-            if (ignore) ignored.Add(Key(a, b)); else ignored.Remove(Key(a, b));
-        }
+        public static void IgnoreCollision(Collider a, Collider b) => ignored.Add(Key(a, b));
 
         static bool Overlap(Collider a, Collider b)
         {
