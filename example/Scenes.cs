@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -62,12 +61,11 @@ public static partial class Scenes
         return s;
     }
 
-    static EventTrigger.Entry Tap(GameObject panel, UnityEngine.Object target, string method, params object[] args)
+    static void Tap(GameObject panel, UnityEngine.Object target, string method, params object[] args)
     {
         var trigger = panel.GetComponent<EventTrigger>() ?? panel.AddComponent<EventTrigger>();
         if (trigger.triggers.Count == 0) trigger.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerClick });
         trigger.triggers[0].callback.AddPersistentListener(target, method, args);
-        return trigger.triggers[0];
     }
 
     // ------------------------------------------------------------------ Menu

@@ -34,7 +34,7 @@ namespace UnityEngine
         /// <summary>What Resources.Load finds, by path.</summary>
         public static Dictionary<string, Object> Resources = new Dictionary<string, Object>();
         /// <summary>The project's layer names, by name.</summary>
-        public static Dictionary<string, int> Layers = new Dictionary<string, int> { ["Default"] = 0, ["Ignore Raycast"] = 2, ["UI"] = 5 };
+        public static Dictionary<string, int> Layers = new Dictionary<string, int>();
         public static string SceneName { get; private set; }
         public static bool QuitRequested { get; set; }
         public static Action<string> Log = Console.WriteLine;
@@ -48,7 +48,7 @@ namespace UnityEngine
         }
 
         /// <summary>Takes an object and its children out of the scene: a prefab, seen only through copies.</summary>
-        public static T Prefab<T>(T go) where T : GameObject
+        public static GameObject Prefab(GameObject go)
         {
             foreach (var g in Tree(go)) { g.inScene = false; all.Remove(g); }
             return go;
