@@ -79,8 +79,8 @@ public class Host
     public void Key(string key) => Input.Press(Enum.Parse<KeyCode>(key, true));
 
     /// <summary>
-    /// What the screen shows: the scene, active texts, sliders and buttons, the player, the mobs,
-    /// skill objects, and the door's and target's animation states.
+    /// What the screen shows: the scene, active texts, sliders and buttons, the player and its
+    /// facing, the mobs, skill objects, and the door's and target's animation states.
     /// </summary>
     public string Show()
     {
@@ -93,7 +93,7 @@ public class Host
             if (slider != null) s.Append("slider " + g.name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "\n");
             var button = g.GetComponent<Button>();
             if (button != null && button.enabled) s.Append("button " + g.name + "\n");
-            if (g.tag == "Player" || g.tag == "Mob") s.Append(g.tag.ToLower() + " " + g.name + " " + g.transform.position + "\n");
+            if (g.tag == "Player" || g.tag == "Mob") s.Append(g.tag.ToLower() + " " + g.name + " " + g.transform.position + (g.tag == "Player" ? " facing " + g.transform.forward : "") + "\n");
             if (g.GetComponent<SkillDamage>() != null) s.Append("skill " + g.name + " " + g.transform.position + "\n");
             var anim = g.GetComponent<Animator>();
             if (anim != null && g.transform.parent == null && g.tag == "Untagged")
