@@ -55,8 +55,8 @@ public class MobsAI : MonoBehaviour
     /// </summary>
     private Vector3 offset;
     /// <summary>
-    /// Damage the boss has taken toward its charge skill. At 300 or more the charge starts and this
-    /// resets to 0.
+    /// Damage the boss has taken toward its charge skill. At 300 or more, with no charge under way,
+    /// the charge starts and this resets to 0.
     /// </summary>
     public float totalDamageForSkill = 0f;
     private Ray raycastRay;
@@ -97,16 +97,10 @@ public class MobsAI : MonoBehaviour
         StartCoroutine(Player());
         readyToPovorotTron = true;
         readyToPovorotPlayer = true;
-        // Only the first object tagged Player is taken. Later code reads nearPlayer.transform and
-        // playerhp without checking them.
+        // Only the first object tagged Player is taken, dead or alive; the behaviours read its
+        // isDead. With no player, nearPlayer stays null and the mob walks to Tron.
         nearPlayer = GameObject.FindGameObjectWithTag("Player");
-        if (nearPlayer == null)
-        {
-            // Leaving here skips everything below, so randomInt and i_mobtype stay 0. Update then
-            // runs no behaviour.
-            return;
-        }
-        if (nearPlayer.GetComponent<PlayerHP>().isDead == false)
+        if (nearPlayer != null)
         {
             playerhp = nearPlayer.GetComponent<PlayerHP>();
         }
@@ -343,7 +337,7 @@ public class MobsAI : MonoBehaviour
                 nav.stoppingDistance = 3f;
                 // The charge begins here: the agent is stopped for the wind-up, and skillBoos
                 // blocks chasing and normal attacks until SkillBoosIE clears it.
-                if (totalDamageForSkill >= 300)
+                if (totalDamageForSkill >= 300 && skillBoos == false && run == false)
                 {
                     nav.speed = 0f;
                     anim.SetBool("walk", false);
@@ -455,7 +449,7 @@ public class MobsAI : MonoBehaviour
         yield return new WaitForSeconds(3);
         if (hpmoba.isDead)
         {
-            yield return null;
+            yield break;
         }
         skillBoos = false;
         run = true;
@@ -489,6 +483,12 @@ public class MobsAI : MonoBehaviour
 
         else if (playerhp.isDead)
         {
+            if (readyToPovorotTron && !hpmoba.isDead)
+            {
+                anim.SetBool("walk", true);
+                nav.SetDestination(transformTron.position);
+                nav.stoppingDistance = 0;
+            }
             return;
         }
 
@@ -741,8 +741,8 @@ public class MobsAI : MonoBehaviour
                 {
                     // Fixed 100 damage plus a stun, independent of _damage. ontriggerOne limits it
                     // to one player contact per charge.
-                    playerhp.TakeDamage(100, gameObject);
-                    playerhp.PlayerStun();
+                    collision.GetComponent<PlayerHP>().TakeDamage(100, gameObject);
+                    collision.GetComponent<PlayerHP>().PlayerStun();
                     ontriggerOne = true;
                 }
                 break;

@@ -37,14 +37,14 @@ public class PlayerControl : MonoBehaviour
 
     void Move()
     {
-		// Horizontal direction comes from joystick1; y is overwritten next so the controller is
-		// always pushed down.
-		Vector3 Grav = new Vector3 (joystick1.joydelta.x, 0, joystick1.joydelta.z);
+		// Horizontal direction comes from joystick1, scaled by how far it is pushed; y is overwritten
+		// next so the controller is always pushed down, also while the stick is released.
+		Vector3 Grav = new Vector3 (joystick1.joydelta.x, 0, joystick1.joydelta.z) * joystick1.dist;
 		Grav.y = Physics.gravity.y * 100f * Gravity;
 		// Attack mode needs joystick2 off zero on both axes; a zero on either axis counts as
 		// released.
 		if (joystick2.currpos.x  == 0 || joystick2.currpos.y == 0) {
-			if (joystick1.currpos.x > 0 || joystick1.currpos.y > 0){
+			if (joystick1.currpos.x != 0 || joystick1.currpos.y != 0){
 				// Facing is only updated from joystick1 while it is pushed, so the last heading is
 				// kept when idle.
 				currentDelta = joystick1.LastDelta; 
@@ -87,12 +87,11 @@ public class PlayerControl : MonoBehaviour
 
 		if (movedamage) {
 			PricelPlayer.SetActive (true);
-			// Moving while attacking runs at half speed; speed also scales with how far joystick1
-			// is pushed.
-			player.Move(Grav * Time.deltaTime * SpeedPlayer/2 * joystick1.dist);
+			// Moving while attacking runs at half speed.
+			player.Move(Grav * Time.deltaTime * SpeedPlayer/2);
 		} else {
 			PricelPlayer.SetActive(false);
-			player.Move(Grav * Time.deltaTime * SpeedPlayer * joystick1.dist);
+			player.Move(Grav * Time.deltaTime * SpeedPlayer);
 		}
     }
 

@@ -477,8 +477,8 @@ public class PlayerEXP : MonoBehaviour
 
     public void UpdateSkill1()
     {
-        // Skills 1 and 2 cap at level 6. With no point or at the cap, the call just closes the
-        // menu.
+        // Skills 1 and 2 cap at level 6. With no point or at the cap, the call closes the menu
+        // and enables the buttons of learned skills.
         if (pontSkill >= 1 && levelSkill[0] != 6)
         {
             pontSkill--;
@@ -515,6 +515,19 @@ public class PlayerEXP : MonoBehaviour
             UpdateMenu[3].SetActive(false);
             SkillToReadyCanvass();
 
+            if (_skillfunction[0].skillReady)
+            {
+                SkillButtonPanel[0].GetComponent<Button>().enabled = true;
+            }
+            if (_skillfunction[1].skillReady)
+            {
+                SkillButtonPanel[1].GetComponent<Button>().enabled = true;
+            }
+            if (_skillfunction[2].skillReady)
+            {
+                SkillButtonPanel[2].GetComponent<Button>().enabled = true;
+            }
+            UpdateMenuOpen = false;
         }
     }
     public void UpdateSkill2()
@@ -552,6 +565,19 @@ public class PlayerEXP : MonoBehaviour
             UpdateMenu[2].SetActive(false);
             UpdateMenu[3].SetActive(false);
             SkillToReadyCanvass();
+            if (_skillfunction[0].skillReady)
+            {
+                SkillButtonPanel[0].GetComponent<Button>().enabled = true;
+            }
+            if (_skillfunction[1].skillReady)
+            {
+                SkillButtonPanel[1].GetComponent<Button>().enabled = true;
+            }
+            if (_skillfunction[2].skillReady)
+            {
+                SkillButtonPanel[2].GetComponent<Button>().enabled = true;
+            }
+            UpdateMenuOpen = false;
         }
     }
     public void UpdateSkill3()

@@ -117,11 +117,11 @@ public class PlayerHP : MonoBehaviour {
 				MPtext.text  = ((int)currentMP).ToString() + "/" + maxMP.ToString(); 
 				MPslider.value =  currentMP;
 
-				if(currentHP <= 0){
-					HPsliderafill.SetActive(false);
+				if(currentMP <= 0){
+					MPsliderfill.SetActive(false);
 				}
 				else 
-				HPsliderafill.SetActive(true);
+				MPsliderfill.SetActive(true);
 
 				}
 			
@@ -139,11 +139,11 @@ public class PlayerHP : MonoBehaviour {
 				HPtext.text  = ((int)currentHP).ToString() + "/" + ((int)maxHP).ToString(); 
 				HPslider.value =  currentHP;
 				
-				if(currentMP <= 0){
-					MPsliderfill.SetActive(false);
+				if(currentHP <= 0){
+					HPsliderafill.SetActive(false);
 				}
 				else 
-				MPsliderfill.SetActive(true);
+				HPsliderafill.SetActive(true);
 
 				}
 			
@@ -231,6 +231,7 @@ void UpdateSliderMP(){
 				}
  
 				UpdateSliderHP();
+				UpdateSliderMP();
  
    }
  

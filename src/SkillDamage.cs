@@ -66,6 +66,9 @@ public class SkillDamage : MonoBehaviour {
 			
 			foreach (GameObject collider1 in collidersInside){
 						
+						if(collider1 == null){
+						continue;
+						}
 						collider1.gameObject.GetComponent<MobHP>().TakeDamageMob(damage, owner);
 
 					}

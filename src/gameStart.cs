@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public class gameStart: MonoBehaviour {
 	Text text;
 	float timer;
+	float growth;
 	bool ready;
 	// Use this for initialization
 	void  Start () {
@@ -53,8 +54,10 @@ public class gameStart: MonoBehaviour {
 		{
 
 		// The font grows by 80% of its size per second. At 60 fps with size 75, the step is 75 ×
-		// 0.0167 / 1.25 ≈ 1.
-		text.fontSize += (int)(text.fontSize * Time.deltaTime /1.25f);
+		// 0.0167 / 1.25 ≈ 1; the part below a whole size is kept for the next frames.
+		growth += text.fontSize * Time.deltaTime /1.25f;
+		text.fontSize += (int)growth;
+		growth -= (int)growth;
 
 		}
 

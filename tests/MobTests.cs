@@ -43,6 +43,16 @@ public class MobTests : SceneTest
         hero.transform.position = new Vector3(0, 0, -6);
         Seconds(0.5f);
         Assert.Equal(190f, HP.currentHP);
+
+        // The hero dies: the mob goes back to the base, as do mobs spawned while the dead hero is
+        // still shown and after it is gone.
+        HP.TakeDamage(200, mob.gameObject);
+        var late = Mob(MobsAI.MobType.SkeletonMelle, new Vector3(0, 0, 6));
+        Seconds(2.1f);
+        var last = Mob(MobsAI.MobType.SkeletonRange, new Vector3(0, 0, 6));
+        host.Frames(1);
+        foreach (var m in new[] { mob, late, last })
+            Assert.True(m.GetComponent<NavMeshAgent>().destination == Find("Tron").transform.position);
     }
 
     [Fact]
@@ -108,6 +118,18 @@ public class MobTests : SceneTest
         Seconds(3);
         Assert.False(HP.isStun);
         Assert.True(hero.GetComponent<PlayerControl>().enabled);
+
+        // A boss killed in its wind-up does not charge.
+        boss.GetComponent<MobHP>().TakeDamageMob(300, hero);
+        host.Frames(1);
+        boss.GetComponent<MobHP>().TakeDamageMob(1000, hero);
+        hero.transform.position = new Vector3(30, 0, 30);
+        Seconds(3.1f);
+        HP.currentHP = 200;
+        hero.transform.position = boss.transform.position + new Vector3(0, 0, 2);
+        host.Frames(1);
+        Assert.Equal(200f, HP.currentHP);
+        Assert.False(HP.isStun);
     }
 
     [Fact]

@@ -28,6 +28,9 @@ public class PlayerTests : SceneTest
         Assert.Equal(7.5f, hero.transform.position.z, 1);
         Assert.True(anim.GetBool("run") && !anim.GetBool("walk"));
         Assert.Equal(0f, hero.transform.position.y);
+        host.Drag("MoveStick", -20, -20);
+        host.Frames(1);
+        Assert.InRange(Vector3.Distance(hero.transform.forward, new Vector3(-1, 0, -1).normalized), 0, 1e-3f);
 
         host.Release("MoveStick");
         Seconds(2);

@@ -44,6 +44,7 @@ public class SkillTests : SceneTest
         host.Click("Upgrade2");
         Assert.Equal(6, Exp.levelSkill[1]);
         Assert.Equal(2, Exp.pontSkill);
+        Assert.True(Enabled("Skill1Button"));
 
         Exp.herolevel = 4;
         host.Click("UpgradeButton");
@@ -62,6 +63,7 @@ public class SkillTests : SceneTest
     [Fact]
     public void SkillOneTakesManaStartsTheCooldownAndHurtsTheAreaEachSecond()
     {
+        var gone = Target(MobsAI.MobType.SkeletonMelle, new Vector3(4, 0, 3));
         var mob = Target(MobsAI.MobType.SkeletonMelle, new Vector3(3, 0, 3));
         var far = Target(MobsAI.MobType.SkeletonMelle, new Vector3(12, 0, 3));
         host.Click("UpgradeButton");
@@ -79,6 +81,7 @@ public class SkillTests : SceneTest
         Assert.Equal("7", Text("CooldownText1"));
         Assert.Equal(7f / 8, Find<Image>("Cooldown1").fillAmount, 3);
         Assert.Equal(70f, mob.currentHP);
+        Object.Destroy(gone.gameObject);
         Seconds(2);
         Assert.Equal("5", Text("CooldownText1"));
         Assert.Equal(10f, mob.currentHP);
