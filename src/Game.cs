@@ -124,7 +124,7 @@ public class Game : MonoBehaviour
                     if (!playerhp.isDead)
                     {
                         yield return new WaitForSeconds(3);
-                        GameObject Mob1 = (GameObject)Instantiate(wave[numberwave].mob, SpawnPosition[0].position, Quaternion.Euler(0, 180, 0));
+                        GameObject Mob1 = Instantiate(wave[numberwave].mob, SpawnPosition[0].position, Quaternion.Euler(0, 180, 0));
                         MobHP Hpmoba1 = Mob1.GetComponent<MobHP>();
                         // Stats come from the wave entry, overriding prefab values.
                         Hpmoba1.maxHP = wave[numberwave].maxhp;
@@ -134,7 +134,7 @@ public class Game : MonoBehaviour
                         Mobs.Add(Mob1);
                         mobsCounts++;
 
-                        GameObject Mob2 = (GameObject)Instantiate(wave[numberwave].mob, SpawnPosition[1].position, Quaternion.Euler(0, 180, 0));
+                        GameObject Mob2 = Instantiate(wave[numberwave].mob, SpawnPosition[1].position, Quaternion.Euler(0, 180, 0));
                         MobHP Hpmoba2 = Mob2.GetComponent<MobHP>();
                         Hpmoba2.maxHP = wave[numberwave].maxhp;
                         Hpmoba2.currentHP = wave[numberwave].maxhp;
@@ -165,8 +165,6 @@ public class Game : MonoBehaviour
 
         // Each axis is 2.5 to 4 units from the origin with a random sign, so the player appears in
         // one of four corner areas, never at the centre.
-        Vector3 returnPosition = new Vector3((Random.Range(2.5f, 4f) * (Random.Range(0, 2) == 1 ? -1 : 1)), 2, (Random.Range(2.5f, 4f) * (Random.Range(0, 2) == 1 ? -1 : 1)));
-
-        return returnPosition;
+        return new Vector3(Random.Range(2.5f, 4f) * (Random.Range(0, 2) == 1 ? -1 : 1), 2, Random.Range(2.5f, 4f) * (Random.Range(0, 2) == 1 ? -1 : 1));
     }
 }

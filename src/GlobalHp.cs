@@ -74,15 +74,14 @@ public class GlobalHP : MonoBehaviour
         {
             if (!collision.GetComponent<MobHP>().isDead)
             {
-                MobsAI type = collision.GetComponent<MobsAI>();
+                MobsAI mobAI = collision.GetComponent<MobsAI>();
                 // TrollSmall mobs pass through without costing life or being removed.
-                if (type.mobtype != MobsAI.MobType.TrollSmall)
+                if (mobAI.mobtype != MobsAI.MobType.TrollSmall)
                 {
                     // Lowers the on-screen mob counter before the mob is destroyed.
                     Game.Instance.mobsCounts--;
                     Debug.Log("DADA");
-                    int damage = collision.gameObject.GetComponent<MobsAI>().damageToTron;
-                    TakeDamage(damage);
+                    TakeDamage(mobAI.damageToTron);
                     Destroy(collision.gameObject);
                 }
             }

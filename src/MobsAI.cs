@@ -140,8 +140,7 @@ public class MobsAI : MonoBehaviour
         Quaternion lookRotation = Quaternion.LookRotation(direction);
         // Turns a fraction deltaTime * speed of the way each frame. For example, speed 5 at 60 fps
         // moves about 8% of the remaining angle per frame, so higher speed turns faster.
-        Quaternion smooth2 = Quaternion.Lerp(transform.rotation, lookRotation, 1 * Time.deltaTime * (speed));
-        transform.rotation = smooth2;
+        transform.rotation = Quaternion.Lerp(transform.rotation, lookRotation, Time.deltaTime * speed);
     }
 
     private void Update()

@@ -122,7 +122,6 @@ public class PlayerAttack : MonoBehaviour
 			this.AttackBow();
 			break;
 		}
-		yield break;
 	}
 
 	public void AttackBow()
@@ -150,7 +149,7 @@ public class PlayerAttack : MonoBehaviour
 			}
 			break;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.Strela, this.ShootSpoot.transform.position, base.transform.rotation) as GameObject;
+		GameObject gameObject = UnityEngine.Object.Instantiate(this.Strela, this.ShootSpoot.transform.position, base.transform.rotation);
 		switch (this.attacktype)
 		{
 		case PlayerAttack.AttackType.Player:
@@ -173,11 +172,10 @@ public class PlayerAttack : MonoBehaviour
 			gameObject.GetComponent<ArrowScript>().ConfigureArrow(this.mobAI._damage, base.gameObject);
 			break;
 		}
-		SphereCollider component = gameObject.GetComponent<SphereCollider>();
 		// Keeps the player's own collider from hitting the arrow it just spawned.
 		if (base.gameObject.tag == "Player")
 		{
-			Physics.IgnoreCollision(base.GetComponent<CapsuleCollider>(), component);
+			Physics.IgnoreCollision(base.GetComponent<CapsuleCollider>(), gameObject.GetComponent<SphereCollider>());
 		}
 		// VelocityChange ignores mass, so startspeed becomes the arrow's launch speed directly.
 		gameObject.GetComponent<Rigidbody>().AddForce(base.transform.forward * this.startspeed, ForceMode.VelocityChange);

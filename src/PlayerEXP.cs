@@ -300,10 +300,9 @@ public class PlayerEXP : MonoBehaviour
                     _skillobject[0].TimerSkill = 0;
                     playerMP.TakeMP(_skillfunction[0].ManaOnSkill[level]);
 
-                    GameObject skill = Instantiate(_skillobject[0].objectSkill, hit.point, Quaternion.Euler(_skillobject[0].objectRotation)) as GameObject;
+                    GameObject skill = Instantiate(_skillobject[0].objectSkill, hit.point, Quaternion.Euler(_skillobject[0].objectRotation));
                     playerAudio.PlayOneShot(clips[1]);
                     playerAudio.Play();
-                    var SkillDamage = skill.GetComponent<SkillObjectCol>().ObjectCol.GetComponent<SkillDamage>();
                     switch (herotype)
                     {
                         case HeroType.Ranger:
@@ -421,7 +420,7 @@ public class PlayerEXP : MonoBehaviour
         yield return new WaitForSeconds(1f);
         var level = levelSkill[1];
 
-        GameObject skill = Instantiate(_skillobject[1].objectSkill, playerAttack.ShootSpoot.transform.position, transform.rotation) as GameObject;
+        GameObject skill = Instantiate(_skillobject[1].objectSkill, playerAttack.ShootSpoot.transform.position, transform.rotation);
         playerAudio.PlayOneShot(clips[2]);
         playerAudio.Play();
         playerAttack.skillToUse = false;
@@ -442,7 +441,7 @@ public class PlayerEXP : MonoBehaviour
         {
             _skillobject[0].TimerSkill = 0;
             playerMP.TakeMP(_skillfunction[0].ManaOnSkill[level]);
-            GameObject skill = Instantiate(_skillobject[0].objectSkill, GetComponent<PlayerAttack>().ShootSpoot.transform.position, Quaternion.Euler(_skillobject[0].objectRotation)) as GameObject;
+            GameObject skill = Instantiate(_skillobject[0].objectSkill, GetComponent<PlayerAttack>().ShootSpoot.transform.position, Quaternion.Euler(_skillobject[0].objectRotation));
             skill.GetComponent<SkillDamage>().ConfigureSkill(_skillfunction[0]._skillDamage[level], gameObject);
 
             _skillBoolToReady1[0] = false;
@@ -458,7 +457,7 @@ public class PlayerEXP : MonoBehaviour
         {
             _skillobject[1].TimerSkill = 0;
             playerMP.TakeMP(_skillfunction[1].ManaOnSkill[level]);
-            GameObject skill = Instantiate(_skillobject[1].objectSkill, GetComponent<PlayerAttack>().ShootSpoot.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(_skillobject[1].objectSkill, GetComponent<PlayerAttack>().ShootSpoot.transform.position, Quaternion.identity);
 
         }
     }

@@ -50,7 +50,7 @@ public class Spawn : MonoBehaviour {
                 if (monserCount < MaxMonster)
                 {
                     yield return new WaitForSeconds(TimeWave);
-                    GameObject cur = (GameObject)Instantiate(Monster[Random.Range(0, Monster.Length)], SpawnPosition[randomSpawn].position, Quaternion.identity);
+                    GameObject cur = Instantiate(Monster[Random.Range(0, Monster.Length)], SpawnPosition[randomSpawn].position, Quaternion.identity);
                     cur.SetActive(true);
                     Monsters.Add(cur);
                     i++;
