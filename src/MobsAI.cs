@@ -781,11 +781,11 @@ public class MobsAI : MonoBehaviour
         GameObject nearestObject = null;
         foreach (GameObject obj in CordinationScript.connectedPlayers)
         {
-            float distanceFromInitialQuestion = Vector3.Distance(obj.transform.position, 
+            float distanceFromOwner = Vector3.Distance(obj.transform.position, 
                 owner.transform.position);
-            if (distanceFromInitialQuestion < distance)
+            if (distanceFromOwner < distance)
             {
-                distance = distanceFromInitialQuestion;
+                distance = distanceFromOwner;
                 nearestObject = obj;
             }
         }

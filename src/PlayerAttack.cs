@@ -149,7 +149,7 @@ public class PlayerAttack : MonoBehaviour
 			}
 			break;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.Strela, this.ShootSpoot.transform.position, base.transform.rotation);
+		GameObject arrow = UnityEngine.Object.Instantiate(this.Strela, this.ShootSpoot.transform.position, base.transform.rotation);
 		switch (this.attacktype)
 		{
 		case PlayerAttack.AttackType.Player:
@@ -158,26 +158,26 @@ public class PlayerAttack : MonoBehaviour
 			if (playerEXP._skillfunction[2].skillReady)
 			{
 				int skillLevel = playerEXP.levelSkill[2];
-				gameObject.GetComponent<ArrowScript>().ConfigureArrowPlayerRangerUlt(_Damage, base.gameObject, playerEXP._skillfunction[2]._skillDamage[skillLevel]);
+				arrow.GetComponent<ArrowScript>().ConfigureArrowPlayerRangerUlt(_Damage, base.gameObject, playerEXP._skillfunction[2]._skillDamage[skillLevel]);
 			}
 			else
 			{
-				gameObject.GetComponent<ArrowScript>().ConfigureArrow(this._Damage, base.gameObject);
+				arrow.GetComponent<ArrowScript>().ConfigureArrow(this._Damage, base.gameObject);
 				playerAudio.PlayOneShot(clips[0]);
 				playerAudio.Play();
 			}
 			break;
 		case PlayerAttack.AttackType.Mob:
 		case PlayerAttack.AttackType.Dragon:
-			gameObject.GetComponent<ArrowScript>().ConfigureArrow(this.mobAI._damage, base.gameObject);
+			arrow.GetComponent<ArrowScript>().ConfigureArrow(this.mobAI._damage, base.gameObject);
 			break;
 		}
 		// Keeps the player's own collider from hitting the arrow it just spawned.
 		if (base.gameObject.tag == "Player")
 		{
-			Physics.IgnoreCollision(base.GetComponent<CapsuleCollider>(), gameObject.GetComponent<SphereCollider>());
+			Physics.IgnoreCollision(base.GetComponent<CapsuleCollider>(), arrow.GetComponent<SphereCollider>());
 		}
 		// VelocityChange ignores mass, so startspeed becomes the arrow's launch speed directly.
-		gameObject.GetComponent<Rigidbody>().AddForce(base.transform.forward * this.startspeed, ForceMode.VelocityChange);
+		arrow.GetComponent<Rigidbody>().AddForce(base.transform.forward * this.startspeed, ForceMode.VelocityChange);
 	}
 }

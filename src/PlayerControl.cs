@@ -39,8 +39,8 @@ public class PlayerControl : MonoBehaviour
     {
 		// Horizontal direction comes from joystick1, scaled by how far it is pushed; y is overwritten
 		// next so the controller is always pushed down, also while the stick is released.
-		Vector3 Grav = new Vector3 (joystick1.joydelta.x, 0, joystick1.joydelta.z) * joystick1.dist;
-		Grav.y = Physics.gravity.y * 100f * Gravity;
+		Vector3 motion = new Vector3 (joystick1.joydelta.x, 0, joystick1.joydelta.z) * joystick1.dist;
+		motion.y = Physics.gravity.y * 100f * Gravity;
 		// Attack mode needs joystick2 off zero on both axes; a zero on either axis counts as
 		// released.
 		if (joystick2.currpos.x  == 0 || joystick2.currpos.y == 0) {
@@ -88,10 +88,10 @@ public class PlayerControl : MonoBehaviour
 		if (movedamage) {
 			PricelPlayer.SetActive (true);
 			// Moving while attacking runs at half speed.
-			player.Move(Grav * Time.deltaTime * SpeedPlayer/2);
+			player.Move(motion * Time.deltaTime * SpeedPlayer/2);
 		} else {
 			PricelPlayer.SetActive(false);
-			player.Move(Grav * Time.deltaTime * SpeedPlayer);
+			player.Move(motion * Time.deltaTime * SpeedPlayer);
 		}
     }
 

@@ -16,7 +16,7 @@ public class PlayerEXP : MonoBehaviour
     //-------------------------Skill------------------------------------------
     public Skillobject[] _skillobject;
     public Skillfunction[] _skillfunction;
-    private bool[] _skillBoolToReady1 = new bool[2];
+    private bool[] _skillBoolToReady = new bool[2];
     public GameObject[] _skillToReady;
     public Text[] _skillTextToReady;
     private float[] _skillTimerToUse = new float[2];
@@ -31,7 +31,7 @@ public class PlayerEXP : MonoBehaviour
     public float currentEXP;
     public float expnextLevelMultipler;
     //-----------------------AUDIO--------------------
-    private PlayerHP playerMP;
+    private PlayerHP playerHP;
     private Animator anim;
     private PlayerAttack playerAttack;
     private PlayerControl playerControl;
@@ -82,7 +82,7 @@ public class PlayerEXP : MonoBehaviour
         playerAudio = GetComponent<AudioSource>();
         playerAttack = GetComponent<PlayerAttack>();
         currentEXP = 0;
-        playerMP = GetComponent<PlayerHP>();
+        playerHP = GetComponent<PlayerHP>();
         anim = GetComponent<Animator>();
         playerControl = GetComponent<PlayerControl>();
 
@@ -99,7 +99,7 @@ public class PlayerEXP : MonoBehaviour
         _skillfunction[0].skillReady = false;
         _skillfunction[1].skillReady = false;
         _skillfunction[2].skillReady = false;
-        _skillBoolToReady1[0] = false;
+        _skillBoolToReady[0] = false;
     }
 
     public void AddEXPeriance(float value)
@@ -118,10 +118,10 @@ public class PlayerEXP : MonoBehaviour
 
             pontSkill++;
 
-            playerMP.maxHP += 50;
-            playerMP.maxMP += 25;
-            playerMP.regenMP += 0.3f;
-            playerMP.regenHP += 0.45f;
+            playerHP.maxHP += 50;
+            playerHP.maxMP += 25;
+            playerHP.regenMP += 0.3f;
+            playerHP.regenHP += 0.45f;
 
             playerAttack._Damage += 6;
 
@@ -162,11 +162,11 @@ public class PlayerEXP : MonoBehaviour
         _skillTimerToUse[0] += Time.deltaTime;
         _skillTimerToUse[1] += Time.deltaTime;
         //1
-        if (!_skillBoolToReady1[0] && _skillTimerToUse[0] >= 1)
+        if (!_skillBoolToReady[0] && _skillTimerToUse[0] >= 1)
         {
             if (_skillobject[0].TimerSkill >= _skillfunction[0].Cdskill[level])
             {
-                _skillBoolToReady1[0] = true;
+                _skillBoolToReady[0] = true;
                 _skillToReady[0].SetActive(false);
                 _skillTextToReady[0].enabled = false;
                 // Returning here skips the skill 2 countdown for this frame.
@@ -192,11 +192,11 @@ public class PlayerEXP : MonoBehaviour
             }
         }
         //2
-        if (!_skillBoolToReady1[1] && _skillTimerToUse[1] >= 1)
+        if (!_skillBoolToReady[1] && _skillTimerToUse[1] >= 1)
         {
             if (_skillobject[1].TimerSkill >= _skillfunction[1].Cdskill[levelSkill[1]])
             {
-                _skillBoolToReady1[1] = true;
+                _skillBoolToReady[1] = true;
                 _skillToReady[1].SetActive(false);
                 _skillTextToReady[1].enabled = false;
             }
@@ -220,13 +220,13 @@ public class PlayerEXP : MonoBehaviour
 
     public void Skill1Button()
     {
-        if (!playerMP.isStun)
+        if (!playerHP.isStun)
         {
             var level = levelSkill[0];
 
             // Aiming mode only opens when the cooldown has passed and there is enough mana. The
             // cost is taken later, when the ground is tapped.
-            if (_skillobject[0].TimerSkill >= _skillfunction[0].Cdskill[level] && playerMP.currentMP >= _skillfunction[0].ManaOnSkill[level])
+            if (_skillobject[0].TimerSkill >= _skillfunction[0].Cdskill[level] && playerHP.currentMP >= _skillfunction[0].ManaOnSkill[level])
             {
                 PlayerSkillsPanel[0].SetActive(false);
                 PlayerSkillsPanel[1].SetActive(false);
@@ -249,11 +249,11 @@ public class PlayerEXP : MonoBehaviour
     }
     public void Skill2Button()
     {
-        if (!playerMP.isStun)
+        if (!playerHP.isStun)
         {
             var level = levelSkill[1];
 
-            if (_skillobject[1].TimerSkill >= _skillfunction[1].Cdskill[level] && playerMP.currentMP >= _skillfunction[1].ManaOnSkill[level])
+            if (_skillobject[1].TimerSkill >= _skillfunction[1].Cdskill[level] && playerHP.currentMP >= _skillfunction[1].ManaOnSkill[level])
             {
                 PlayerSkillsPanel[0].SetActive(false);
                 PlayerSkillsPanel[1].SetActive(false);
@@ -265,7 +265,7 @@ public class PlayerEXP : MonoBehaviour
     }
     public void Skill3Button()
     {
-        if (!playerMP.isStun)
+        if (!playerHP.isStun)
         {
             PlayerSkillsPanel[0].SetActive(false);
             PlayerSkillsPanel[1].SetActive(false);
@@ -283,7 +283,7 @@ public class PlayerEXP : MonoBehaviour
     public void InstSkill1(BaseEventData baseEven)
     {
         //сила скила
-        if (!playerMP.isStun && !playerMP.isDead)
+        if (!playerHP.isStun && !playerHP.isDead)
         {
             var level = levelSkill[0];
             PointerEventData pEven = (PointerEventData)baseEven;
@@ -298,7 +298,7 @@ public class PlayerEXP : MonoBehaviour
                     Povorot(hit.point);
 
                     _skillobject[0].TimerSkill = 0;
-                    playerMP.TakeMP(_skillfunction[0].ManaOnSkill[level]);
+                    playerHP.TakeMP(_skillfunction[0].ManaOnSkill[level]);
 
                     GameObject skill = Instantiate(_skillobject[0].objectSkill, hit.point, Quaternion.Euler(_skillobject[0].objectRotation));
                     playerAudio.PlayOneShot(clips[1]);
@@ -320,7 +320,7 @@ public class PlayerEXP : MonoBehaviour
 
 
 
-                    _skillBoolToReady1[0] = false;
+                    _skillBoolToReady[0] = false;
                     _skillToReady[0].SetActive(true);
                     _skillToReady[0].GetComponent<Image>().fillAmount = 1;
                     _skillTextToReady[0].enabled = true;
@@ -364,7 +364,7 @@ public class PlayerEXP : MonoBehaviour
     public void InstSkill2(BaseEventData baseEven)
     {
         //сила скила
-        if (!playerMP.isStun && !playerMP.isDead)
+        if (!playerHP.isStun && !playerHP.isDead)
         {
             var level = levelSkill[1];
             PointerEventData pEven = (PointerEventData)baseEven;
@@ -382,7 +382,7 @@ public class PlayerEXP : MonoBehaviour
                     playerAttack.skillToUse = true;
                     playerControl.enabled = false;
                     _skillobject[1].TimerSkill = 0;
-                    playerMP.TakeMP(_skillfunction[1].ManaOnSkill[level]);
+                    playerHP.TakeMP(_skillfunction[1].ManaOnSkill[level]);
 
                     switch (herotype)
                     {
@@ -397,7 +397,7 @@ public class PlayerEXP : MonoBehaviour
                             break;
                     }
 
-                    _skillBoolToReady1[1] = false;
+                    _skillBoolToReady[1] = false;
                     _skillToReady[1].SetActive(true);
                     _skillToReady[1].GetComponent<Image>().fillAmount = 1;
                     _skillTextToReady[1].enabled = true;
@@ -437,14 +437,14 @@ public class PlayerEXP : MonoBehaviour
     {
         var level = levelSkill[0];
 
-        if (_skillobject[0].TimerSkill >= _skillfunction[0].Cdskill[level] && playerMP.currentMP >= _skillfunction[0].ManaOnSkill[level])
+        if (_skillobject[0].TimerSkill >= _skillfunction[0].Cdskill[level] && playerHP.currentMP >= _skillfunction[0].ManaOnSkill[level])
         {
             _skillobject[0].TimerSkill = 0;
-            playerMP.TakeMP(_skillfunction[0].ManaOnSkill[level]);
+            playerHP.TakeMP(_skillfunction[0].ManaOnSkill[level]);
             GameObject skill = Instantiate(_skillobject[0].objectSkill, GetComponent<PlayerAttack>().ShootSpoot.transform.position, Quaternion.Euler(_skillobject[0].objectRotation));
             skill.GetComponent<SkillDamage>().ConfigureSkill(_skillfunction[0]._skillDamage[level], gameObject);
 
-            _skillBoolToReady1[0] = false;
+            _skillBoolToReady[0] = false;
             _skillToReady[0].SetActive(true);
             _skillToReady[0].GetComponent<Image>().fillAmount = 1;
             _skillTextToReady[0].enabled = true;
@@ -453,10 +453,10 @@ public class PlayerEXP : MonoBehaviour
     public void Skill2()
     {
         var level = levelSkill[1];
-        if (_skillobject[1].TimerSkill >= _skillfunction[1].Cdskill[level] && playerMP.currentMP >= _skillfunction[1].ManaOnSkill[level])
+        if (_skillobject[1].TimerSkill >= _skillfunction[1].Cdskill[level] && playerHP.currentMP >= _skillfunction[1].ManaOnSkill[level])
         {
             _skillobject[1].TimerSkill = 0;
-            playerMP.TakeMP(_skillfunction[1].ManaOnSkill[level]);
+            playerHP.TakeMP(_skillfunction[1].ManaOnSkill[level]);
             Instantiate(_skillobject[1].objectSkill, GetComponent<PlayerAttack>().ShootSpoot.transform.position, Quaternion.identity);
 
         }
@@ -465,10 +465,10 @@ public class PlayerEXP : MonoBehaviour
     {
         var level = levelSkill[2];
 
-        if (_skillobject[2].TimerSkill >= _skillfunction[2].Cdskill[level] && playerMP.currentMP >= _skillfunction[2].ManaOnSkill[level])
+        if (_skillobject[2].TimerSkill >= _skillfunction[2].Cdskill[level] && playerHP.currentMP >= _skillfunction[2].ManaOnSkill[level])
         {
             _skillobject[2].TimerSkill = 0;
-            playerMP.TakeMP(_skillfunction[2].ManaOnSkill[level]);
+            playerHP.TakeMP(_skillfunction[2].ManaOnSkill[level]);
             Instantiate(_skillobject[2].objectSkill, GetComponent<PlayerAttack>().ShootSpoot.transform.position, Quaternion.identity);
 
         }
@@ -828,16 +828,16 @@ public class PlayerEXP : MonoBehaviour
             var speed = PlayerPrefs.GetInt("AuraRegen") - 1;
             PlayerPrefs.SetInt("AuraRegen", speed);
             aura[3] = true;
-            float regenMP = playerMP.regenMP;
-            float regenHP = playerMP.regenHP;
+            float regenMP = playerHP.regenMP;
+            float regenHP = playerHP.regenHP;
             var herolevell = herolevel;
-            playerMP.regenHP = 10;
-            playerMP.regenMP = 10;
+            playerHP.regenHP = 10;
+            playerHP.regenMP = 10;
             yield return new WaitForSeconds(15);
             // Regen values are put back from the copies saved at start, plus one level-up's gain
             // if the level changed.
-            playerMP.regenHP = herolevell == herolevel ? regenHP : regenHP + 0.45f;
-            playerMP.regenMP = herolevell == herolevel ? regenMP : regenMP + 0.3f;
+            playerHP.regenHP = herolevell == herolevel ? regenHP : regenHP + 0.45f;
+            playerHP.regenMP = herolevell == herolevel ? regenMP : regenMP + 0.3f;
             yield return new WaitForSeconds(10);
             aura[3] = false;
         }

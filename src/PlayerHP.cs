@@ -302,21 +302,21 @@ void UpdateSliderMP(){
 	/// </summary>
 	void NegetaviEffect (GameObject mobOwner){
 
-		MobsAI MobEffect = mobOwner.gameObject.GetComponent<MobsAI>();
+		MobsAI mobAI = mobOwner.gameObject.GetComponent<MobsAI>();
 
-		if(MobEffect.mobtype == MobsAI.MobType.TrollFireMage){
+		if(mobAI.mobtype == MobsAI.MobType.TrollFireMage){
 
 			StartCoroutine(FireDamage());
 		}
 
 
-		if(MobEffect.mobtype == MobsAI.MobType.TrollOtravlMage){
+		if(mobAI.mobtype == MobsAI.MobType.TrollOtravlMage){
 
 			StartCoroutine(OtravlenieDamage());
 		}
 
 
-		if(MobEffect.mobtype == MobsAI.MobType.TrollIceMage){
+		if(mobAI.mobtype == MobsAI.MobType.TrollIceMage){
 
 			StartCoroutine(IceDamage());
 		}
