@@ -52,7 +52,7 @@ public class Game : MonoBehaviour
 
     void Start()
     {
-        // Started by name so LOseGame can stop it with StopCoroutine by the same name.
+        // Started by name so LoseGame can stop it with StopCoroutine by the same name.
         StartCoroutine("SpawnMonster");
         Player = GameObject.FindGameObjectWithTag("Player");
         playerhp = Player.GetComponent<PlayerHP>();
@@ -78,7 +78,7 @@ public class Game : MonoBehaviour
             yield return null;
         }
     }
-    public void LOseGame()
+    public void LoseGame()
     {
         // Stops spawning only; monsters already in play keep running.
         StopCoroutine("SpawnMonster");

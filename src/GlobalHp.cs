@@ -47,7 +47,7 @@ public class GlobalHP : MonoBehaviour
         if (currentHP <= 0)
         {
             Reklamaaa();
-            Game.Instance.LOseGame();
+            Game.Instance.LoseGame();
         }
     }
 

@@ -17,7 +17,7 @@ public class MobHP : MonoBehaviour {
 
     bool bos = false;
 
-    private RotateToCamera rotateToCemera;      // Поворачивать канвас в сторону камеры
+    private RotateToCamera rotateToCamera;      // Поворачивать канвас в сторону камеры
     private Animator a_rotateToCamera;          // Для анимации URONA
     public Text t_TextRotateToCamera;
 
@@ -27,8 +27,8 @@ public class MobHP : MonoBehaviour {
         if (boxcollider == null) {
         }
 
-        rotateToCemera = GetComponent<RotateToCamera>();
-        a_rotateToCamera = rotateToCemera.Canvas.GetComponent<Animator>();
+        rotateToCamera = GetComponent<RotateToCamera>();
+        a_rotateToCamera = rotateToCamera.Canvas.GetComponent<Animator>();
 
         anim = GetComponent<Animator>();
         currentHP = maxHP;
@@ -78,7 +78,7 @@ public class MobHP : MonoBehaviour {
         anim.SetTrigger("dead");
 
         if (mobAI.mobtype == MobsAI.MobType.TrollEarthWithSmall) {
-            StartCoroutine(InstanteSmallEarth());
+            StartCoroutine(InstantiateSmallEarth());
         }
 
         // The three spawns finish 3.0 s after death (0.2 + 1.3 + 1.5), so they all happen before
@@ -86,7 +86,7 @@ public class MobHP : MonoBehaviour {
         Destroy(gameObject, 4f);
 
     }
-    IEnumerator InstanteSmallEarth() {
+    IEnumerator InstantiateSmallEarth() {
         yield return new WaitForSeconds(0.2f);
         Instantiate(mobAI.EarthSmallMobs, transform.position, transform.rotation);
         yield return new WaitForSeconds(1.3f);

@@ -747,12 +747,12 @@ public class MobsAI : MonoBehaviour
                 break;
         }
     }
-    private void GeNearestPlayer()
+    private void GetNearestPlayer()
     {
         nearPlayer = CordinationScript.connectedPlayers[0];
     }
 
-    private void GeNearestPlayerPhotonn()
+    private void GetNearestPlayerPhoton()
     {
         // Needs at least one connected player, or index 0 throws.
         nearPlayer = CordinationScript.connectedPlayers[0];

@@ -93,19 +93,19 @@ public class PlayerAttack : MonoBehaviour
 			this.anim.SetFloat("SpeedAttack", this.a_speed);
 			this.anim.SetBool("attack1", true);
 			this.readyToFire = false;
-			base.StartCoroutine(this.Firearrov());
+			base.StartCoroutine(this.FireArrow());
 			break;
 		// Mob attacks skip the readyToFire check, so every call starts another coroutine and fires
 		// another arrow.
 		case PlayerAttack.AttackType.Mob:
 			this.anim.SetBool("attackBow", true);
-			base.StartCoroutine(this.Firearrov());
+			base.StartCoroutine(this.FireArrow());
 			this.readyToFire = false;
 			break;
 		}
 	}
 
-	private IEnumerator Firearrov()
+	private IEnumerator FireArrow()
 	{
 		// readytofiree acts as both the cooldown and the delay before a mob's arrow spawns.
 		yield return new WaitForSeconds(this.readytofiree);

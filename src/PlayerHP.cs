@@ -36,7 +36,7 @@ public class PlayerHP : MonoBehaviour {
 	public Text MPtext; 
 	public GameObject MPsliderfill; 
 
-	private PlayerControl playercontoler;
+	private PlayerControl playerControl;
 	private CharacterController characterController;
 
 	private AudioSource playerAudio;
@@ -46,7 +46,7 @@ public class PlayerHP : MonoBehaviour {
 	void  Start () {
 
 		characterController = GetComponent<CharacterController>();
-		playercontoler = GetComponent<PlayerControl>();
+		playerControl = GetComponent<PlayerControl>();
 
 		playerAudio = GetComponent<AudioSource>();
 
@@ -76,7 +76,7 @@ public class PlayerHP : MonoBehaviour {
 		if(isDead == true){
 
 
-			playercontoler.enabled = false;
+			playerControl.enabled = false;
 
 
 		}
@@ -198,7 +198,7 @@ void UpdateSliderMP(){
 
 		isStun = true;
 		anim.SetBool("stun", true);
-		playercontoler.enabled = false;
+		playerControl.enabled = false;
 		StartCoroutine(StunInProcess());
 
 	}
@@ -209,7 +209,7 @@ void UpdateSliderMP(){
 
 		isStun = false;
 		anim.SetBool("stun", false);
-		playercontoler.enabled = true;
+		playerControl.enabled = true;
 	}
 
 
@@ -252,7 +252,7 @@ void UpdateSliderMP(){
 				currentHP-=amountHP;
 
 				if(mobOwner.tag == "Mob"){
-					NegetaviEffect(mobOwner);
+					NegativeEffect(mobOwner);
 				}
 
 				if(currentHP<=0){
@@ -300,7 +300,7 @@ void UpdateSliderMP(){
 	/// <summary>
 	/// Other mob types add no effect. Each hit starts a new coroutine, so repeated hits stack.
 	/// </summary>
-	void NegetaviEffect (GameObject mobOwner){
+	void NegativeEffect (GameObject mobOwner){
 
 		MobsAI mobAI = mobOwner.gameObject.GetComponent<MobsAI>();
 
@@ -351,7 +351,7 @@ void UpdateSliderMP(){
 
 		// The speed is restored to a fixed 5 rather than the earlier value, so when slows overlap,
 		// the first to end restores full speed.
-		playercontoler.SpeedPlayer = 2.25f;
+		playerControl.SpeedPlayer = 2.25f;
 
 		DamageAfterEffect();
 		yield return new WaitForSeconds(1f);
@@ -364,7 +364,7 @@ void UpdateSliderMP(){
 
 		p_Otravleniel.SetActive(false);
 		
-		playercontoler.SpeedPlayer = 5;
+		playerControl.SpeedPlayer = 5;
 	}
 
 
@@ -372,13 +372,13 @@ void UpdateSliderMP(){
 
 		p_Zamedlenie.SetActive(true);
 
-		playercontoler.SpeedPlayer = 2.25f;
+		playerControl.SpeedPlayer = 2.25f;
 
 		yield return new WaitForSeconds(2f);
 		
 		p_Zamedlenie.SetActive(false);
 
-		playercontoler.SpeedPlayer = 5;
+		playerControl.SpeedPlayer = 5;
 	}
 
 
@@ -388,10 +388,10 @@ void UpdateSliderMP(){
    void Death(){
 
 	GlobalHP.Instance.Reklamaaa();
-	Game.Instance.LOseGame();
+	Game.Instance.LoseGame();
 
 	isDead = true;
-	playercontoler.enabled = false;
+	playerControl.enabled = false;
 	characterController.enabled = false;
 	GetComponent<CapsuleCollider>().isTrigger = true;
 	GetComponent<CapsuleCollider>().enabled = false;

@@ -17,7 +17,7 @@ public class Spawn : MonoBehaviour {
     public float StartTime;
     public Transform[] SpawnPosition;
     List<GameObject> Monsters = new List<GameObject>();
-    int monserCount;
+    int monsterCount;
     int j,i = 0;
 
     void Start()
@@ -42,12 +42,12 @@ public class Spawn : MonoBehaviour {
                 {
                     if (mon != null)
                     {
-                        monserCount++;
+                        monsterCount++;
                     }
                 }
                 // At the cap nothing spawns and i does not advance; the loop checks again next
                 // frame.
-                if (monserCount < MaxMonster)
+                if (monsterCount < MaxMonster)
                 {
                     yield return new WaitForSeconds(TimeWave);
                     GameObject cur = Instantiate(Monster[Random.Range(0, Monster.Length)], SpawnPosition[randomSpawn].position, Quaternion.identity);
@@ -56,7 +56,7 @@ public class Spawn : MonoBehaviour {
                     i++;
                 }
                     // The live count is rebuilt from zero on each pass.
-                    monserCount = 0;
+                    monsterCount = 0;
                 yield return null;
             }
             j++;

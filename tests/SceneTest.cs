@@ -22,7 +22,7 @@ public abstract class SceneTest : GameTest
     protected void AtOrigin() => hero.transform.position = Vector3.zero;
 
     /// <summary>Stops the waves, so only the test's own mobs are in play.</summary>
-    protected void StopWaves() => Game.Instance.LOseGame();
+    protected void StopWaves() => Game.Instance.LoseGame();
 
     /// <summary>A mob as Game spawns it, started; chasing (roll 0) unless told otherwise.</summary>
     protected MobsAI Mob(MobsAI.MobType type, Vector3 at, bool chase = true)
