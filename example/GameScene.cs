@@ -280,7 +280,7 @@ public static partial class Scenes
     {
         var ground = Obj("Ground", null, new Vector3(0, -0.5f, 0), typeof(BoxCollider));
         ground.tag = "Ground";
-        ground.layer = 8;
+        ground.layer = Engine.Layers["Ground"];
         ground.GetComponent<BoxCollider>().size = new Vector3(200, 1, 200);
 
         var canvas = Panel("Canvas", null);

@@ -35,7 +35,7 @@ public class Host
         for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Step();
     }
 
-    public void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds * 60 - 1e-3));
+    public void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds / Engine.FrameTime - 1e-3));
 
     /// <summary>A scene object by name, active or not.</summary>
     public GameObject Find(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
