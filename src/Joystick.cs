@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// On-screen stick. While held, currpos is the pointer's screen position; the offset from the
-/// stick's own position, kept within radius pixels, gives dist (in hundredths of a pixel) and
+/// stick's own position, kept within radius pixels, gives dist (in hundreds of pixels) and
 /// the unit direction joydelta on the ground plane. Released, all of them are zero.
 /// </summary>
 public class Joystick : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
